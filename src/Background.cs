@@ -20,7 +20,7 @@ public class Background : MonoBehaviour
             spriteSpace = new Vector2(bounds.x, bounds.y);
             //Zoom the sprite a bit more to ensure that all screen area is covered
             backgroundSprite.transform.localScale = backgroundSprite.transform.localScale * 1.1f;
-        } while (spriteSpace.x < screenSpace.x && spriteSpace.y < screenSpace.y);
+        } while (spriteSpace.x < screenSpace.x || spriteSpace.y < screenSpace.y);
     }
 
     // Update is called once per frame
