@@ -48,12 +48,9 @@ namespace UnityEngine
 
     public class LineRenderer : Component
     {
-        private Vector3[] positions = new Vector3[2];
-
+        // Nothing is drawn, so the line's points are not kept.
         public void SetPosition(int index, Vector3 position)
         {
-            positions = (Vector3[])positions.Clone();
-            positions[index] = position;
         }
     }
 
