@@ -195,12 +195,13 @@ namespace UnityEngine
                 var own = body.GetComponent<PolygonCollider2D>();
                 if (own is null || own.marked)
                     continue;
+                var ownPaths = own.WorldPaths();
                 foreach (var other in colliders.Where(other => other.gameObject != body.gameObject))
                 {
                     // A pair of bodies is met once, from the first of the two.
                     var otherBody = other.GetComponent<Rigidbody2D>();
                     var otherIndex = bodies.IndexOf(otherBody);
-                    if ((otherIndex >= 0 && otherIndex < bodies.IndexOf(body)) || !Overlap(own.WorldPaths(), other.WorldPaths()))
+                    if ((otherIndex >= 0 && otherIndex < bodies.IndexOf(body)) || !Overlap(ownPaths, other.WorldPaths()))
                         continue;
                     if (otherBody is null)
                         blocked.Add(body);
