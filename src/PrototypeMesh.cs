@@ -227,7 +227,7 @@ public class PrototypeMesh : MonoBehaviour
             lastFootUpdate = Time.time;
         // Only one foot steps per update, and UpdateMovingFoot swaps which foot moves next, so the
         // feet alternate.
-        UpdateMovingFoot(movingFoot == leftFoot ? newFeetPos[0] : newFeetPos[1]);
+        UpdateMovingFoot(movingFoot == leftFoot ? newFeetPos[1] : newFeetPos[0]);
         }
 
     }

@@ -84,6 +84,7 @@ public class RoundTests : Play
         Assert.Contains("LL", steps);
         Assert.Contains("RR", steps);
         Assert.True(Vector3.Distance((Vector2)mesh.leftFoot.transform.position, Field<Vector2>(mesh, "leftFootPos")) < 0.6f);
+        Assert.True(mesh.leftFoot.transform.position.x < half.transform.position.x && half.transform.position.x < mesh.rightFoot.transform.position.x);
 
         var x = half.transform.position.x;
         Run(10, KeyCode.D);
