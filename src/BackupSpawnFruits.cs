@@ -36,9 +36,8 @@ public class BackupSpawnFruits : MonoBehaviour
 
     private void Start()
     {
-        // The cast throws if Game1Controller is missing. If the object is not found, the call
-        // throws before it.
-        gameController = (Game1Controller) GameObject.Find("Game1Controller").GetComponent("Game1Controller");
+        // Without the Game1Controller object, or its component, gameController stays null.
+        gameController = (Game1Controller) GameObject.Find("Game1Controller")?.GetComponent("Game1Controller");
         SpawnFruitHalves();
     }
 

@@ -47,7 +47,7 @@ public class PrototypeMesh : MonoBehaviour
     void Start()
     {
         // Find game controller object
-        gameController = GameObject.Find("Game1Controller").GetComponent("Game1Controller") as Game1Controller;
+        gameController = GameObject.Find("Game1Controller")?.GetComponent("Game1Controller") as Game1Controller;
 
         rigidBody = GetComponent<Rigidbody2D>();
         transform = GetComponent<Transform>();

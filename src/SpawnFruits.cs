@@ -29,7 +29,7 @@ public class SpawnFruits : MonoBehaviour
     void Start()
     {
         // Find Game Controller
-        gameController = GameObject.Find("Game1Controller").GetComponent("Game1Controller") as Game1Controller;
+        gameController = GameObject.Find("Game1Controller")?.GetComponent("Game1Controller") as Game1Controller;
         SpawnFruitHalves();
 
     }

@@ -29,6 +29,16 @@ public class RoundTests : Play
         Assert.Equal((KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow, true), (rightMesh.leftKey, rightMesh.rightKey, rightMesh.jumpKey, rightMesh.facingLeft));
     }
 
+    // A round with no Game1Controller still makes its two halves, and they stand on their legs.
+    private static void AssertHalvesWithoutController(string scene)
+    {
+        Load(scene);
+        UnityEngine.Object.Destroy(GameObject.Find("Game1Controller"));
+        Run(100);
+        Assert.Equal(2, Count("Fruit"));
+        Assert.All(Engine.Roots, root => Assert.True(root.name != "Fruit" || root.transform.position.y > -1));
+    }
+
     private static string Voice(GameObject half)
     {
         return Field<AudioClip[]>(half.GetComponent<PlayerCustomisationBehaviour>(), "jumpSounds")[0].name.Split('-')[0];
@@ -50,6 +60,7 @@ public class RoundTests : Play
         Assert.Matches("sound start[01]", Printed());
         AssertHalves(game);
         Assert.Equal(("voice1", "voice0"), (Voice(game.leftPlayer), Voice(game.rightPlayer)));
+        AssertHalvesWithoutController("Game1Play");
     }
 
     [Fact]
@@ -59,6 +70,7 @@ public class RoundTests : Play
         AssertHalves(game);
         Assert.Contains(Voice(game.leftPlayer), new[] { "voice0", "voice1" });
         Assert.Contains(Voice(game.rightPlayer), new[] { "voice0", "voice1" });
+        AssertHalvesWithoutController("Game1PlayBackup");
     }
 
     [Fact]
