@@ -41,6 +41,8 @@ public class PrototypeMesh : MonoBehaviour
 
     private bool fruitTouchingFloor = false;
 
+    private bool jumpKeyHeld = false;
+
     private PlayerCustomisationBehaviour customisedPlayer;
 
     // Use this for initialization
@@ -93,9 +95,12 @@ public class PrototypeMesh : MonoBehaviour
 
         if (standing) ApplyForces();
 
-        // GetKeyUp is polled in FixedUpdate, so a release that falls between physics steps can be
-        // missed.
-        if (Input.GetKeyUp(jumpKey) && !jumping && standing)
+        // A release is found against the key at the last physics step, so one that falls in a
+        // frame without a physics step is not missed.
+        bool jumpReleased = jumpKeyHeld && !Input.GetKey(jumpKey);
+        jumpKeyHeld = Input.GetKey(jumpKey);
+
+        if (jumpReleased && !jumping && standing)
         {
             jumping = true;
             // Sideways kick opposes the lean, e.g. rotation.z 0.1 gives -100 on x. The jump fires
