@@ -94,7 +94,7 @@ public class Game1Controller : MonoBehaviour
         CheckIfWon();
 
         // Waits 0.75 s after the second death before game over, so the fall can be seen.
-        if (hasLost && lostAt < Time.time - 0.75f)
+        if (hasLost && !hasFinished && lostAt < Time.time - 0.75f)
         {
             GoToGameOver();
         }
