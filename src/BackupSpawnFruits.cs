@@ -74,38 +74,38 @@ public class BackupSpawnFruits : MonoBehaviour
 
         // The right half is cloned from the configured fruit so both halves share sprite and
         // rotation.
-        Fruit temporay = Instantiate(leftHalf, rightPosition, Quaternion.identity);
+        rightHalf = Instantiate(leftHalf, rightPosition, Quaternion.identity);
         Destroy(leftHalf.gameObject);
         
         // The left half is a mirror in x of the right half's position, so both start the same
         // distance from x = 0.
-        leftHalf = Instantiate(temporay, new Vector3(-temporay.transform.position.x, temporay.transform.position.y), Quaternion.identity); 
+        leftHalf = Instantiate(rightHalf, new Vector3(-rightHalf.transform.position.x, rightHalf.transform.position.y), Quaternion.identity); 
 
         // Masks are set before the colliders are rebuilt, because RefreshCollider shapes the
         // collider from the mask.
         leftHalf.SetMaskSprite(spriteLeft);
         leftHalf.RefreshCollider();
 
-        temporay.SetMaskSprite(spriteRight);
-        temporay.RefreshCollider();
+        rightHalf.SetMaskSprite(spriteRight);
+        rightHalf.RefreshCollider();
 
         PlayerCustomisationBehaviour leftHalfCustomisationBehaviour = leftHalf.gameObject.GetComponent<PlayerCustomisationBehaviour>();
         // The left player uses A/D/W and the right player uses the arrow keys.
         leftHalfCustomisationBehaviour.SetControls(KeyCode.A,KeyCode.D,KeyCode.W);
         leftHalfCustomisationBehaviour.SetVocals(playerVocals[UnityEngine.Random.Range(0, playerVocals.Length)]);
 
-        PlayerCustomisationBehaviour rightHalfCustomisationBehaviour = temporay.gameObject.GetComponent<PlayerCustomisationBehaviour>();
+        PlayerCustomisationBehaviour rightHalfCustomisationBehaviour = rightHalf.gameObject.GetComponent<PlayerCustomisationBehaviour>();
         rightHalfCustomisationBehaviour.SetControls(KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow);
         rightHalfCustomisationBehaviour.SetVocals(playerVocals[UnityEngine.Random.Range(0, playerVocals.Length)]);
 
         leftHalf.GetComponent<PrototypeMesh>().facingLeft = false;
-        temporay.GetComponent<PrototypeMesh>().facingLeft = true;
+        rightHalf.GetComponent<PrototypeMesh>().facingLeft = true;
 
         // Without a controller the halves still spawn, but no win or loss is tracked.
         if (gameController)
         {
             gameController.SetPlayer(leftHalf.gameObject, "left");
-            gameController.SetPlayer(temporay.gameObject , "right");
+            gameController.SetPlayer(rightHalf.gameObject , "right");
         }
     }
 }
