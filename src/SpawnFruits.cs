@@ -52,49 +52,49 @@ public class SpawnFruits : MonoBehaviour
         Sprite maskSprite2 = maskSprites[maskIndex + 1];
 
         // Instantiate the object
-        Fruit newGameObject = Instantiate(prefabToSpawn);
-        newGameObject.transform.position = new Vector2(fruitX, fruitY);
-        newGameObject.GetComponent<SpriteRenderer>().sprite = sprite;
+        Fruit leftHalf = Instantiate(prefabToSpawn);
+        leftHalf.transform.position = new Vector2(fruitX, fruitY);
+        leftHalf.GetComponent<SpriteRenderer>().sprite = sprite;
 
         // Right edge of the view; the right half spawns 2 units inside it and the left half
         // mirrors it across x = 0.
         var xPos = Camera.main.ViewportToWorldPoint(new Vector3(1, 0.5f)).x;
 
-        Vector2 newPos = new Vector2(xPos - 2, newGameObject.transform.position.y);
+        Vector2 newPos = new Vector2(xPos - 2, leftHalf.transform.position.y);
 
         // The template is copied and then destroyed, so the two halves are the copy and its
         // mirrored copy.
-        Fruit otherFruit = Instantiate(newGameObject, newPos, Quaternion.identity);
+        Fruit rightHalf = Instantiate(leftHalf, newPos, Quaternion.identity);
 
-        Destroy(newGameObject.gameObject);
+        Destroy(leftHalf.gameObject);
 
-        newGameObject = Instantiate(otherFruit, new Vector2(-otherFruit.transform.position.x, otherFruit.transform.position.y), Quaternion.identity);
+        leftHalf = Instantiate(rightHalf, new Vector2(-rightHalf.transform.position.x, rightHalf.transform.position.y), Quaternion.identity);
 
-        newGameObject.SetMaskSprite(maskSprite);
-        newGameObject.RefreshCollider();
+        leftHalf.SetMaskSprite(maskSprite);
+        leftHalf.RefreshCollider();
 
-        otherFruit.SetMaskSprite(maskSprite2);
-        otherFruit.RefreshCollider();
+        rightHalf.SetMaskSprite(maskSprite2);
+        rightHalf.RefreshCollider();
 
-        var playerCustomisation = newGameObject.gameObject.GetComponent<PlayerCustomisationBehaviour>();
+        var playerCustomisation = leftHalf.gameObject.GetComponent<PlayerCustomisationBehaviour>();
         playerCustomisation.SetControls(KeyCode.A, KeyCode.D, KeyCode.W);
         // Left half (WAD) takes vocals 1 and the right half (arrows) takes vocals 0, so
         // playerVocals needs at least two entries.
         playerCustomisation.SetVocals(playerVocals[1]);
 
-        var playerCustomisation2 = otherFruit.gameObject.GetComponent<PlayerCustomisationBehaviour>();
+        var playerCustomisation2 = rightHalf.gameObject.GetComponent<PlayerCustomisationBehaviour>();
         playerCustomisation2.SetControls(KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow);
         playerCustomisation2.SetVocals(playerVocals[0]);
 
         //Game object rotating
-        newGameObject.GetComponent<PrototypeMesh>().facingLeft = false;
+        leftHalf.GetComponent<PrototypeMesh>().facingLeft = false;
         // The right half faces left, towards the centre.
-        otherFruit.GetComponent<PrototypeMesh>().facingLeft = true;
+        rightHalf.GetComponent<PrototypeMesh>().facingLeft = true;
 
         if (gameController)
         {
-            gameController.SetPlayer(newGameObject.gameObject, "left");
-            gameController.SetPlayer(otherFruit.gameObject, "right");
+            gameController.SetPlayer(leftHalf.gameObject, "left");
+            gameController.SetPlayer(rightHalf.gameObject, "right");
 
         }
     }
