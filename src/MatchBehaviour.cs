@@ -17,7 +17,7 @@ public class MatchBehaviour : MonoBehaviour
         Vector3 theirLocation = match.gameObject.transform.position;
 
         // Within half a world unit.
-        bool closEnough = Vector3.Distance(ourLocation, theirLocation) < 0.5f;
+        bool closeEnough = Vector3.Distance(ourLocation, theirLocation) < 0.5f;
 
         Quaternion ourRotation = transform.rotation;
         Quaternion theirRotation = match.gameObject.transform.rotation;
@@ -25,7 +25,7 @@ public class MatchBehaviour : MonoBehaviour
         // Within 7.5 degrees of each other. Quaternion.Angle is never negative.
         bool rotationsMatch = Mathf.Abs(Quaternion.Angle(ourRotation, theirRotation)) < 7.5f;
 
-        return closEnough && rotationsMatch;
+        return closeEnough && rotationsMatch;
     }
 
     public void ExecuteWinSequence()
