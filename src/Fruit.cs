@@ -28,13 +28,13 @@ public class Fruit : MonoBehaviour
 
         polygonCollider.pathCount = spriteRenderer.sprite.GetPhysicsShapeCount();
 
-        var dummyPolygon = new List<Vector2>();
+        var maskPolygon = new List<Vector2>();
         // Only the first physics shape of the mask is used.
-        spriteMask.sprite.GetPhysicsShape(0, dummyPolygon);
+        spriteMask.sprite.GetPhysicsShape(0, maskPolygon);
         // A temporary collider lets OverlapPoint and ClosestPoint be used against the mask shape.
         // It is removed at the end of this method.
         var maskPolygonCollider = spriteMask.gameObject.AddComponent<PolygonCollider2D>();
-        maskPolygonCollider.SetPath(0, dummyPolygon.ToArray());
+        maskPolygonCollider.SetPath(0, maskPolygon.ToArray());
         var points = new List<Vector2>();
 
         for (var currentPath = 0; currentPath < polygonCollider.pathCount; currentPath++)
