@@ -72,7 +72,6 @@ public class Fruit : MonoBehaviour
     public void SetMaskSprite(Sprite sprite, bool flip = false)
     {
         spriteMask.sprite = sprite;
-        var position = spriteMask.transform.position;
         // By default only the part inside the mask is shown. With flip set, only the part outside
         // is shown.
         spriteRenderer.maskInteraction =
