@@ -91,7 +91,7 @@ public class PrototypeMesh : MonoBehaviour
     {
         if (disabled) return;
 
-        bottomPos = rigidBody.worldCenterOfMass - new Vector2(0, 1);
+        bottomPos = rigidBody.worldCenterOfMass - Vector2.up;
 
         if (standing) ApplyForces();
 
@@ -141,7 +141,7 @@ public class PrototypeMesh : MonoBehaviour
     {
         Vector2 lowestPoint = GetLowestPoint();
 
-        hit = Physics2D.Raycast(lowestPoint, new Vector2(0, -1), legLength);
+        hit = Physics2D.Raycast(lowestPoint, Vector2.down, legLength);
 
         // Tilt is read from the quaternion's z component, not an angle; 0.45 is roughly a 53
         // degree lean. The half only falls if it is also touching the floor, so tipping in mid-air
@@ -256,7 +256,7 @@ public class PrototypeMesh : MonoBehaviour
 
         Vector2 footPos = new Vector2(xPos, lowestPoint.y);
 
-        RaycastHit2D hit = Physics2D.Raycast(footPos, new Vector2(0, -1), legLength);
+        RaycastHit2D hit = Physics2D.Raycast(footPos, Vector2.down, legLength);
         
         if (hit.collider != null)
         {
